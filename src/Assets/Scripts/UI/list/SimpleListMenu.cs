@@ -1,3 +1,5 @@
+using System.Collections;
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -39,6 +41,73 @@ public class SimpleListMenuData : InfosEnum
         return MenuType.Main;
     }
     public SimpleListMenuData(string name, InfosType type, string desc) : base(name, type, desc, null)
+    {
+    }
+}
+
+/// <summary>
+/// Liste des enfants du noeud courant dans une ScrollRect : un item (menu de la classe d'item de l'enfant) par enfant.
+/// </summary>
+public class SimpleListMenu : MonoBehaviour, IMenu<SimpleListMenuStyle, SimpleListMenuData>
+{
+    /// <summary>Position de défilement de chaque liste fermée, rendue à sa réouverture.</summary>
+    protected static Dictionary<DataNode, float> saveScrollPositionByData = new Dictionary<DataNode, float>();
+
+    protected List<IMenu<InfosEnum, InfosEnum>> mCurrentItems = new List<IMenu<InfosEnum, InfosEnum>>();
+    protected ScrollRect mScroll;
+
+    /// <summary>La liste qui contient les items.</summary>
+    public RectTransform RectTr { get; set; }
+    public DataNode CurrentData { get; set; }
+    public bool IsSelected { get; set; }
+    public bool IsPopup { get { return false; } }
+
+    public void Init(DataNode pDesc, Transform pParent, Style pStyle)
+    {
+        CurrentData = pDesc;
+        transform.SetParent(pParent);
+        GetComponent<Image>().color = pStyle.GetColor(SimpleListMenuStyle.BackgroundColor);
+        mScroll = GetComponent<ScrollRect>();
+        RectTr = mScroll.content;
+    }
+
+    public IEnumerator OnOpen()
+    {
+        yield return StartCoroutine(CreateAllItems());
+    }
+
+    protected virtual IEnumerator CreateAllItems()
+    {
+        foreach (DataNode lChild in CurrentData.Children)
+        {
+            mCurrentItems.Add(CreateItem(lChild));
+        }
+        yield return null;
+        LayoutRebuilder.ForceRebuildLayoutImmediate(RectTr);
+        float lPosition;
+        if (saveScrollPositionByData.TryGetValue(CurrentData, out lPosition))
+        {
+            mScroll.normalizedPosition = new Vector2(0, lPosition);
+        }
+    }
+
+    protected virtual IMenu<InfosEnum, InfosEnum> CreateItem(DataNode pNode)
+    {
+        return BaseApplication.GetInstance().MenuMgr.Open(pNode, pNode.Behaviour.ItemTemplate, RectTr);
+    }
+
+    public virtual IEnumerator OnClose()
+    {
+        saveScrollPositionByData[CurrentData] = mScroll.normalizedPosition.y;
+        Destroy(gameObject);
+        yield break;
+    }
+
+    public virtual void Select(DataNode pNode)
+    {
+    }
+
+    public void Deselect(DataNode pNode)
     {
     }
 }
