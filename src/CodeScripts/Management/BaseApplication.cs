@@ -15,6 +15,7 @@ public class BaseApplication : MonoBehaviour
 
     public Canvas MainCanvas { get; private set; }
     public MenuManager MenuMgr { get; private set; }
+    public CameraManager CameraMgr { get; private set; }
     public ICoordinatesSystem CoordSystem { get; private set; }
 
     public static BaseApplication GetInstance()
@@ -51,6 +52,9 @@ public class BaseApplication : MonoBehaviour
         new MediaManager(Path.Combine(Application.streamingAssetsPath, ConfigurationManager.MediaFolder));
 
         MainCanvas = Instantiate(Resources.Load<GameObject>("MainCanvas")).GetComponent<Canvas>();
+        // La caméra, sur l'origine : 8 m par pixel.
+        CameraMgr = new CameraManager(new GameObject("Camera").AddComponent<Camera>());
+        CameraMgr.GetCamera().orthographicSize = 4320;
         CoordSystem = new LinearCoordinatesSystem(ConfigurationManager.TabCoord);
         CreateMapObjects(lRoot, new GameObject("Map").transform);
 

@@ -15,4 +15,16 @@ public static class Mathfx
     {
         return new Vector3(Hermite(pStart.x, pEnd.x, pValue), Hermite(pStart.y, pEnd.y, pValue), Hermite(pStart.z, pEnd.z, pValue));
     }
+
+    public static float Berp(float pStart, float pEnd, float pValue)
+    {
+        pValue = Mathf.Clamp01(pValue);
+        pValue = (Mathf.Sin(pValue * Mathf.PI * (0.2f + 2.5f * pValue * pValue * pValue)) * Mathf.Pow(1f - pValue, 2.2f) + pValue) * (1f + (1.2f * (1f - pValue)));
+        return pStart + (pEnd - pStart) * pValue;
+    }
+
+    public static float Lerp(float pStart, float pEnd, float pValue)
+    {
+        return Mathf.Lerp(pStart, pEnd, pValue);
+    }
 }
