@@ -16,6 +16,7 @@ public class BaseApplication : MonoBehaviour
     public Canvas MainCanvas { get; private set; }
     public MenuManager MenuMgr { get; private set; }
     public ICoordinatesSystem CoordSystem { get; private set; }
+    public Display3D Disp3D { get; private set; }
 
     public static BaseApplication GetInstance()
     {
@@ -52,6 +53,7 @@ public class BaseApplication : MonoBehaviour
 
         MainCanvas = Instantiate(Resources.Load<GameObject>("MainCanvas")).GetComponent<Canvas>();
         CoordSystem = new LinearCoordinatesSystem(ConfigurationManager.TabCoord);
+        Disp3D = new Display3D();
         CreateMapObjects(lRoot, new GameObject("Map").transform);
 
         foreach (string lName in ConfigurationManager.Modules)
@@ -70,7 +72,7 @@ public class BaseApplication : MonoBehaviour
         MenuMgr.NavigateTo(ConfigurationManager.HomeUrl);
     }
 
-    static JSONNode ReadJson(string pFileName)
+    public static JSONNode ReadJson(string pFileName)
     {
         return JSON.Parse(File.ReadAllText(Path.Combine(Application.streamingAssetsPath, pFileName)));
     }

@@ -37,6 +37,12 @@ public static class ConfigurationManager
         get { return mConfig["Modules"].Keys; }
     }
 
+    /// <summary>Le fichier des états ouvert/fermé des lieux, dans StreamingAssets.</summary>
+    public static string OpenCloseFile
+    {
+        get { return mConfig["OpenCloseFile"]; }
+    }
+
     public static bool GetModuleActivation(string pName, bool pDefault)
     {
         JSONNode lValue = mConfig["Modules"][pName];

@@ -89,6 +89,7 @@ public class SimpleListMenu : MonoBehaviour, IMenu<SimpleListMenuStyle, SimpleLi
         {
             mScroll.normalizedPosition = new Vector2(0, lPosition);
         }
+        Instantiate(Resources.Load<GameObject>("Paging")).GetComponent<Paging>().SetPages(mScroll.viewport, mScroll, this);
     }
 
     protected virtual IMenu<InfosEnum, InfosEnum> CreateItem(DataNode pNode)
