@@ -17,6 +17,7 @@ public class BaseApplication : MonoBehaviour
     public MenuManager MenuMgr { get; private set; }
     public CameraManager CameraMgr { get; private set; }
     public ICoordinatesSystem CoordSystem { get; private set; }
+    public Display3D Disp3D { get; private set; }
 
     public static BaseApplication GetInstance()
     {
@@ -56,6 +57,7 @@ public class BaseApplication : MonoBehaviour
         CameraMgr = new CameraManager(new GameObject("Camera").AddComponent<Camera>());
         CameraMgr.GetCamera().orthographicSize = 4320;
         CoordSystem = new LinearCoordinatesSystem(ConfigurationManager.TabCoord);
+        Disp3D = new Display3D();
         CreateMapObjects(lRoot, new GameObject("Map").transform);
 
         foreach (string lName in ConfigurationManager.Modules)
@@ -74,7 +76,7 @@ public class BaseApplication : MonoBehaviour
         MenuMgr.NavigateTo(ConfigurationManager.HomeUrl);
     }
 
-    static JSONNode ReadJson(string pFileName)
+    public static JSONNode ReadJson(string pFileName)
     {
         return JSON.Parse(File.ReadAllText(Path.Combine(Application.streamingAssetsPath, pFileName)));
     }
