@@ -16,6 +16,7 @@ public class BaseApplication : MonoBehaviour
     public Canvas MainCanvas { get; private set; }
     public MenuManager MenuMgr { get; private set; }
     public ICoordinatesSystem CoordSystem { get; private set; }
+    public WorldManagement WorldMng { get; private set; } = new WorldManagement();
 
     public static BaseApplication GetInstance()
     {

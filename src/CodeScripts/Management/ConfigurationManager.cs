@@ -54,6 +54,28 @@ public static class ConfigurationManager
         }
     }
 
+    /// <summary>Les coordonnées Lambert 93 du centre des isochrones, du départ des trajets ; false si absentes.</summary>
+    public static bool IsoCoord(out GPSCoords pCoords)
+    {
+        return ReadCoord("IsoCoord", out pCoords);
+    }
+
+    public static bool DefaultCenterForJourneyCoord(out GPSCoords pCoords)
+    {
+        return ReadCoord("DefaultCenterForJourneyCoord", out pCoords);
+    }
+
+    /// <summary>L'adresse du service openrouteservice (jusqu'à v2/) et sa clé.</summary>
+    public static string OrsUrl
+    {
+        get { return mConfig["OrsUrl"]; }
+    }
+
+    public static string OrsKey
+    {
+        get { return mConfig["OrsKey"]; }
+    }
+
     static bool ReadCoord(string pKey, out GPSCoords pCoords)
     {
         JSONNode lCoords = mConfig[pKey];
