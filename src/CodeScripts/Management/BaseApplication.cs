@@ -18,6 +18,7 @@ public class BaseApplication : MonoBehaviour
     public CameraManager CameraMgr { get; private set; }
     public ICoordinatesSystem CoordSystem { get; private set; }
     public Display3D Disp3D { get; private set; }
+    public WorldManagement WorldMng { get; private set; } = new WorldManagement();
 
     public static BaseApplication GetInstance()
     {
