@@ -1,6 +1,6 @@
 // The host's part: plays the Unity player for the application. It creates the GameObject with
 // BaseApplication, runs frames, and reads commands on standard input, one a line:
-// `frames N`, `click PATH`, `dump` (the screen: each active object), `quit`.
+// `frames N` (in real time), `click PATH`, `dump` (the screen: each active object), `quit`.
 using System;
 using System.Collections.Generic;
 using System.Text;
@@ -138,7 +138,11 @@ public static class Player
             string[] lWords = lLine.Trim().Split(' ', 2);
             if (lWords[0] == "frames")
             {
-                Frames(int.Parse(lWords[1]));
+                for (int i = int.Parse(lWords[1]); i > 0; i--)
+                {
+                    Frames(1);
+                    System.Threading.Thread.Sleep(20);
+                }
             }
             else if (lWords[0] == "click")
             {
