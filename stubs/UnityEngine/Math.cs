@@ -20,7 +20,6 @@ namespace UnityEngine
         public static Vector2 operator -(Vector2 pA) => new Vector2(-pA.x, -pA.y);
         public static Vector2 operator *(Vector2 pA, float pF) => new Vector2(pA.x * pF, pA.y * pF);
         public static Vector2 operator *(float pF, Vector2 pA) => pA * pF;
-        public static Vector2 operator /(Vector2 pA, float pF) => new Vector2(pA.x / pF, pA.y / pF);
         public static implicit operator Vector3(Vector2 pV) => new Vector3(pV.x, pV.y, 0);
         public static implicit operator Vector2(Vector3 pV) => new Vector2(pV.x, pV.y);
         public override string ToString() => string.Format(CultureInfo.InvariantCulture, "({0:F2}, {1:F2})", x, y);
@@ -31,7 +30,6 @@ namespace UnityEngine
         public float x, y, z;
 
         public Vector3(float pX, float pY, float pZ) => (x, y, z) = (pX, pY, pZ);
-        public Vector3(float pX, float pY) => (x, y, z) = (pX, pY, 0);
 
         public static Vector3 zero => new Vector3(0, 0, 0);
         public static Vector3 one => new Vector3(1, 1, 1);
@@ -42,7 +40,6 @@ namespace UnityEngine
         public static Vector3 operator -(Vector3 pA) => new Vector3(-pA.x, -pA.y, -pA.z);
         public static Vector3 operator *(Vector3 pA, float pF) => new Vector3(pA.x * pF, pA.y * pF, pA.z * pF);
         public static Vector3 operator *(float pF, Vector3 pA) => pA * pF;
-        public static Vector3 operator /(Vector3 pA, float pF) => new Vector3(pA.x / pF, pA.y / pF, pA.z / pF);
     }
 
     public struct Vector4
@@ -61,8 +58,7 @@ namespace UnityEngine
         {
         }
 
-        public Vector2 position { get => new Vector2(x, y); set => (x, y) = (value.x, value.y); }
-        public Vector2 size { get => new Vector2(width, height); set => (width, height) = (value.x, value.y); }
+        public Vector2 size => new Vector2(width, height);
     }
 
     public struct Color
@@ -75,7 +71,6 @@ namespace UnityEngine
         }
 
         public static Color white => new Color(1, 1, 1);
-        public static Color black => new Color(0, 0, 0);
         public override string ToString() => string.Format(CultureInfo.InvariantCulture, "RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", r, g, b, a);
     }
 
@@ -89,10 +84,5 @@ namespace UnityEngine
         public static float Sin(float pF) => MathF.Sin(pF);
         public static float Pow(float pF, float pP) => MathF.Pow(pF, pP);
         public static float Max(float pA, float pB) => Math.Max(pA, pB);
-        public static int Max(int pA, int pB) => Math.Max(pA, pB);
-        public static float Min(float pA, float pB) => Math.Min(pA, pB);
-        public static int Min(int pA, int pB) => Math.Min(pA, pB);
-        public static float Abs(float pF) => Math.Abs(pF);
-        public static int Abs(int pF) => Math.Abs(pF);
     }
 }

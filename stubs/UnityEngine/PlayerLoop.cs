@@ -11,7 +11,6 @@ namespace UnityEngine
     public static class Time
     {
         public static float time { get; internal set; }
-        public static float deltaTime { get; internal set; }
     }
 
     public static class Screen
@@ -30,7 +29,6 @@ namespace UnityEngine
     {
         public static string dataPath => Path.Combine(AppContext.BaseDirectory, "Assets");
         public static string streamingAssetsPath => dataPath + "/StreamingAssets";
-        public static string persistentDataPath => Path.Combine(AppContext.BaseDirectory, "persistent");
     }
 
     public class YieldInstruction
@@ -105,7 +103,6 @@ namespace UnityEngine
         // Starts run before the Updates; coroutines started during this frame wait for the next one.
         public static void RunFrame()
         {
-            Time.deltaTime = 0.02f;
             Time.time += 0.02f;
             Coroutine[] lCoroutines = mCoroutines.ToArray();
             MonoBehaviour[] lBehaviours = mBehaviours.Where(IsLive).ToArray();
@@ -142,7 +139,6 @@ namespace UnityEngine
             mBehaviours.Clear();
             mCoroutines.Clear();
             Time.time = 0;
-            Time.deltaTime = 0;
         }
 
         internal static void Register(MonoBehaviour pBehaviour) => mBehaviours.Add(pBehaviour);

@@ -21,7 +21,6 @@ namespace UnityEngine
             set => localPosition = mParent == null ? value : value - mParent.position;
         }
 
-        public void SetParent(Transform pParent, bool pWorldPositionStays) => SetParent(pParent);
 
         public void SetParent(Transform pParent)
         {
