@@ -141,12 +141,14 @@ namespace UnityEngine
 
     public class Camera : Behaviour
     {
+        public bool orthographic { get; set; }
         public float orthographicSize { get; set; } = 5;
 
         public Vector3 WorldToScreenPoint(Vector3 pWorld)
         {
-            float lK = Screen.height / (2 * orthographicSize);
+            // In perspective (a 60° field of view, looking down) the orthographic size is ignored.
             Vector3 lEye = transform.position;
+            float lK = Screen.height / (2 * (orthographic ? orthographicSize : (lEye.y - pWorld.y) * (float)Math.Tan(Math.PI / 6)));
             return new Vector3(Screen.width / 2f + (pWorld.x - lEye.x) * lK, Screen.height / 2f + (pWorld.z - lEye.z) * lK, 0);
         }
     }

@@ -56,6 +56,7 @@ public class BaseApplication : MonoBehaviour
         MainCanvas = Instantiate(Resources.Load<GameObject>("MainCanvas")).GetComponent<Canvas>();
         // La caméra, sur l'origine : 8 m par pixel.
         CameraMgr = new CameraManager(new GameObject("Camera").AddComponent<Camera>());
+        CameraMgr.GetCamera().orthographic = true;
         CameraMgr.GetCamera().orthographicSize = 4320;
         CoordSystem = new LinearCoordinatesSystem(ConfigurationManager.TabCoord);
         Disp3D = new Display3D();
