@@ -52,6 +52,7 @@ public class MapTests
         Assert.Equal(6, lContent.childCount);
         RawImage lTile = lContent.Find("1_2").GetComponent<RawImage>();
         Assert.Equal("2048_4096", lTile.texture.name);
+        Assert.Equal(new Vector2(2049, 2049), lTile.rectTransform.rect.size);
         PinchableScrollRect lPinch = lContent.parent.GetComponent<PinchableScrollRect>();
         Assert.Equal(0.03, lPinch.MinZoom, 3);
         Assert.Equal(0.3, lPinch.MaxZoom, 3);
@@ -88,15 +89,16 @@ public class MapTests
         Tiles();
         Atlas lAtlas = Atlas.GetAtlas(Media("plan.pdf"));
 
-        Assert.Equal(new Rect(0, 0, 4096, 2048), lAtlas.m_bounds);
+        Assert.Equal(new Rect(0, 0, 6144, 4096), lAtlas.m_bounds);
         Assert.Equal(3, lAtlas.rowMax);
         Texture2D lTile = lAtlas.GetTile(1, 2);
         Assert.Equal("2048_4096", lTile.name);
         Assert.Same(lTile, lAtlas.GetTile(1, 2));
-        Texture2D[,] lArea = lAtlas.RetrieveObjectsInArea(new Rect(2048, 0, 2048, 2048));
+        Texture2D[,] lArea = lAtlas.RetrieveObjectsInArea(new Rect(2048, 0, 4096, 4096));
         Assert.Equal("0_2048", lArea[0, 0].name);
         Assert.Same(lTile, lArea[1, 1]);
-        Assert.Null(lAtlas.RetrieveObjectsInArea(new Rect(2048, 0, 4096, 2048)));
+        Assert.Equal(4, lArea.Length);
+        Assert.Null(lAtlas.RetrieveObjectsInArea(new Rect(4096, 0, 4096, 2048)));
     }
 
     [Fact]

@@ -106,8 +106,8 @@ public class Atlas
 
         if (rectOverlap(m_bounds, area))
         {
-            int x_step = (int)area.width / width + 1;
-            int y_step = (int)area.height / height+ 1;
+            int x_step = (int)(area.x + area.width - 1) / width - (int)area.x / width + 1;
+            int y_step = (int)(area.y + area.height - 1) / height - (int)area.y / height + 1;
 
             Texture2D[,] Objs = new Texture2D[y_step, x_step];
 
@@ -183,7 +183,7 @@ public class Atlas
             }
         }
 
-        Vector2 bounds = new Vector2(x_max, y_max);
+        Vector2 bounds = new Vector2(x_max + width, y_max + height);
 
         x_max /= width;
 
@@ -260,8 +260,8 @@ public class GridCreator : MonoBehaviour
         rectTransform.sizeDelta = new Vector2(bounds.width, bounds.height);
         rectTransform.anchoredPosition = new Vector2(0, -bounds.height);
 
-        rowCount = (int)bounds.width / chunksize;
-        colCount = (int)bounds.height / chunksize;
+        rowCount = ((int)bounds.width - 1) / chunksize;
+        colCount = ((int)bounds.height - 1) / chunksize;
         rowCount += 1;
         colCount += 1;
 
