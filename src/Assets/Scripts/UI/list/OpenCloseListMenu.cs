@@ -56,8 +56,6 @@ public class OpenCloseListMenu : SimpleListMenu
             {
                 bool lVisible = false;
 
-                var lFunc = lCurrentItem.CurrentData.Behaviour.FunctionsNode;
-
                 OpenCloseModule lModule = null;
                 bool lValue;
                 if (BaseApplication.GetModule<OpenCloseModule>(out lModule) && lModule.GetInfoIfExists(lCurrentItem.CurrentData.ContentNode["id"].Value, out lValue))
@@ -71,19 +69,19 @@ public class OpenCloseListMenu : SimpleListMenu
                 {
                     if (lVisible)
                     {
-                        lListClosed.Add(lCurrentItem.CurrentData);
+                        lListOpen.Add(lCurrentItem.CurrentData);
                     }
                     else
                     {
-                        lListOpen.Add(lCurrentItem.CurrentData);
+                        lListClosed.Add(lCurrentItem.CurrentData);
                     }
 
                 }
 
             }
 
-            BaseApplication.GetInstance().Disp3D.ShowData(lListClosed, groupIdForDisp3D);
-            BaseApplication.GetInstance().Disp3D.HideData(lListOpen, groupIdForDisp3D);
+            BaseApplication.GetInstance().Disp3D.ShowData(lListOpen, groupIdForDisp3D);
+            BaseApplication.GetInstance().Disp3D.HideData(lListClosed, groupIdForDisp3D);
 
         }
         else
