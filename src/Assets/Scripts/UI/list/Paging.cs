@@ -95,11 +95,10 @@ public class Paging : MonoBehaviour
 
             for (int i = 0; i < List.RectTr.childCount; i++)
             {
-                float lCurrent = height;
                 height += ((RectTransform)List.RectTr.GetChild(i)).rect.height;
                 if (height >= max)
                 {
-                    diffs.Push((i, 60 + max - height + ((RectTransform)List.RectTr.GetChild(i)).rect.height));
+                    diffs.Push((i, mButtonsZoneHeight + max - height + ((RectTransform)List.RectTr.GetChild(i)).rect.height));
                     height = ((RectTransform)List.RectTr.GetChild(i)).rect.height;
                     nbPages++;
                 }
