@@ -99,8 +99,8 @@ public class NamePopup : MonoBehaviour, IMenu<NamePopupStyle, NamePopupData>
 
     public IEnumerator OnClose()
     {
-        UIAnim_ChangeSize lAnimOpen = new UIAnim_ChangeSize(0.1f, RectTr, new Vector2(0, size.y), InterpolationType.Lerp, 0f);
-        yield return lAnimOpen.DoAnimation();
+        UIAnim_ChangeSize lAnimClose = new UIAnim_ChangeSize(0.1f, RectTr, new Vector2(0, size.y), InterpolationType.Lerp, 0f);
+        yield return lAnimClose.DoAnimation();
         currentOpen.Remove(CurrentData);
         try
         {
