@@ -91,7 +91,7 @@ public class Atlas
     }
     #endregion
 
-    private bool rectOverlap(Rect current, Rect inCurrent)
+    private bool rectContains(Rect current, Rect inCurrent)
     {
         if(current.x<=inCurrent.x && current.y <= inCurrent.y 
             && current.width >= (inCurrent.x + inCurrent.width) && current.height >= (inCurrent.y + inCurrent.height))
@@ -104,7 +104,7 @@ public class Atlas
     public Texture2D[,] RetrieveObjectsInArea(Rect area)
     {
 
-        if (rectOverlap(m_bounds, area))
+        if (rectContains(m_bounds, area))
         {
             int x_step = (int)(area.x + area.width - 1) / width - (int)area.x / width + 1;
             int y_step = (int)(area.y + area.height - 1) / height - (int)area.y / height + 1;
@@ -272,8 +272,6 @@ public class GridCreator : MonoBehaviour
 
         PinchRect.setinitialZoom(zoomMin, zoomMax, Initial);
 
-
-        Rect DrawnArea = new Rect(Vector2.zero, new Vector2(rowCount * chunksize, colCount * chunksize));
 
         for (int y = 0; y < colCount; y++)
         {
