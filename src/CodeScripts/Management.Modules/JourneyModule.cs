@@ -65,16 +65,16 @@ public class JourneyModule : MonoBehaviour,IModule
     public IEnumerator GetTrackFromDefaultCenter(DataNode pNode, ORS.TransportProfile pProfile, UnityEngine.Events.UnityAction<GameObject> pCallback)
     {
         Debug.Log("start get journey");
-        GPSCoords lGPSOriginLambert93;
+        GPSCoords lGPSOrigin;
 
-        if (!ConfigurationManager.DefaultCenterForJourneyCoord(out lGPSOriginLambert93))
+        if (!ConfigurationManager.DefaultCenterForJourneyCoord(out lGPSOrigin))
         {
-            lGPSOriginLambert93 = ConfigurationManager.TabCoord;
+            lGPSOrigin = ConfigurationManager.TabCoord;
         }
 
-        lGPSOriginLambert93 = Conversion.Lambert93ToWGS84(lGPSOriginLambert93);
+        lGPSOrigin = Conversion.Lambert93ToWGS84(lGPSOrigin);
 
-        GPSCoords lGPSDestLambert93;
+        GPSCoords lGPSDest;
         
         if(!(pNode.MapObject != null && pNode.MapObject is Point))
         {
@@ -83,15 +83,15 @@ public class JourneyModule : MonoBehaviour,IModule
             yield break;
         }
 
-        lGPSDestLambert93 = (pNode.MapObject as Point).GPSCoord;
-        lGPSDestLambert93 = Conversion.Lambert93ToWGS84(lGPSDestLambert93);
+        lGPSDest = (pNode.MapObject as Point).GPSCoord;
+        lGPSDest = Conversion.Lambert93ToWGS84(lGPSDest);
        
         string dirPath = Path.Combine(MediaManager.GetInstance().MediaFolder, "journeys");
         Directory.CreateDirectory(dirPath);
 
         string fullPath = Path.Combine(dirPath, pNode.Id + "_" + ORS.EnumToString.Convert(pProfile) + ".json");
 
-        List<Vector2> directionCoords = new List<Vector2>() { lGPSOriginLambert93.ToVector2(), lGPSDestLambert93.ToVector2() };
+        List<Vector2> directionCoords = new List<Vector2>() { lGPSOrigin.ToVector2(), lGPSDest.ToVector2() };
         ORS.Direction lDir = new ORS.Direction(fullPath, pProfile, directionCoords, false, "fr", ORS.DirectionJourneyPreference.Recommended);
         yield return lDir.GetDirection();
 
