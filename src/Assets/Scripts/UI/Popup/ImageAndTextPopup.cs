@@ -52,7 +52,7 @@ public class ImageAndTextPopup : MonoBehaviour, IMenu<ImageAndTextPopupStyle, Im
         size.x = pStyle.GetFloat(ImageAndTextPopupStyle.width);
         size.y = pStyle.GetFloat(ImageAndTextPopupStyle.height);
 
-        mPopup.SetSizeWithCurrentAnchors(RectTransform.Axis.Horizontal, size.y);
+        mPopup.SetSizeWithCurrentAnchors(RectTransform.Axis.Horizontal, size.x);
         mPopup.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, size.y);
 
         mPopup.anchoredPosition3D = pStyle.GetVec3(ImageAndTextPopupStyle.position);
