@@ -76,6 +76,8 @@ public class RoutesTests
         Assert.Equal("A moins de 15min à vélo", Zone("jaude", R.Time, CyclingRegular, true));
         Assert.Equal("A moins de 1h00 en voiture", Zone("puy", R.Time, DrivingCar, true));
         Assert.Equal("A plus de 1h15", Zone("puy", R.Time, FootWalking, false));
+        ((Point)Visit("jaude").MapObject).GPSCoord = new GPSCoords(708000, 6519000);
+        Assert.Equal("A moins de " + 2.5f + "km à vélo", Zone("jaude", R.Distance, CyclingRegular, true));
     }
 
     [Fact]

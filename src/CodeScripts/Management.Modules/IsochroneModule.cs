@@ -203,7 +203,7 @@ public class IsochroneModule: MonoBehaviour,IModule
                     }
                     else
                     {
-                        lSb.Append(" " + isoValue /1000 + "km");
+                        lSb.Append(" " + isoValue /1000f + "km");
                     }                    
 
                     break;
