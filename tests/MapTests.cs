@@ -10,12 +10,12 @@ public class MapTests
 
     static string Media(string pName) => Path.Combine(MediaManager.GetInstance().MediaFolder, pName);
 
-    static void Tiles()
+    static void Tiles(string pFolder, int pFirst)
     {
-        Directory.CreateDirectory(Media("plan"));
-        for (int i = 0; i < 6; i++)
+        Directory.CreateDirectory(Media(pFolder));
+        for (int i = pFirst; i < 6; i++)
         {
-            File.Copy(Media("icon.png"), Media("plan/" + i / 3 * 2048 + "_" + i % 3 * 2048 + ".png"), true);
+            File.Copy(Media("icon.png"), Media(pFolder + "/" + i / 3 * 2048 + "_" + i % 3 * 2048 + ".png"), true);
         }
     }
 
@@ -44,7 +44,7 @@ public class MapTests
     {
         Player.Start();
         Player.Frames(1);
-        Tiles();
+        Tiles("plan", 0);
         Open("plan.pdf");
 
         Assert.Contains(cViewer + " size=1920x1080", Player.Dump());
@@ -86,7 +86,7 @@ public class MapTests
     {
         Player.Start();
         Player.Frames(1);
-        Tiles();
+        Tiles("plan", 0);
         Atlas lAtlas = Atlas.GetAtlas(Media("plan.pdf"));
 
         Assert.Equal(new Rect(0, 0, 6144, 4096), lAtlas.m_bounds);
@@ -99,6 +99,9 @@ public class MapTests
         Assert.Same(lTile, lArea[1, 1]);
         Assert.Equal(4, lArea.Length);
         Assert.Null(lAtlas.RetrieveObjectsInArea(new Rect(4096, 0, 4096, 2048)));
+
+        Tiles("holed", 1);
+        Assert.Equal("2048_4096", Atlas.GetAtlas(Media("holed.pdf")).GetTile(1, 2).name);
     }
 
     [Fact]

@@ -187,7 +187,7 @@ public class Atlas
 
         x_max /= width;
 
-        fileToAtlas.Add(FileName, new Atlas(files.Length, x_max + 1, new Rect(Vector2.zero, bounds), Dir));
+        fileToAtlas.Add(FileName, new Atlas((x_max + 1) * (y_max / height + 1), x_max + 1, new Rect(Vector2.zero, bounds), Dir));
 
 
         return fileToAtlas[FileName];
